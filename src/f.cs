@@ -1,0 +1,6 @@
+/// <summary>
+/// Internal, so it is visible only within this assembly.
+/// </summary>
+internal class f
+{
+}
