@@ -62,6 +62,7 @@ public class Building {
         interiorList = new List<Point2dInt>();
         rooms = new List<Room>();
         building = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        building.AddComponent<MeshCollider>();
         building.name = "Building " + id;
         building.GetComponent<MeshRenderer>().material = mat;
     }

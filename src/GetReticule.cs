@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// On a player camera: the aiming reticle that camera shows.
+/// </summary>
+public class GetReticule : MonoBehaviour {
+	public GameObject reticule;
+}
