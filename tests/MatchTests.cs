@@ -1,4 +1,7 @@
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using InControl;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -45,5 +48,49 @@ public class MatchTests
 		Assert.Equal("Player 1", Start.Get<Text>("WinnerName").text);
 		Assert.Equal("2 kills", Start.Get<Text>("WinnerKills").text);
 		Assert.Equal(new[] { "Player 1 2 2", "Player 2 0 0" }, vars.players.Select(p => p.name + " " + p.kills + " " + p.rounds));
+	}
+
+	[Fact]
+	public void A_burst_spends_three_rounds_and_locks_the_gun_until_it_ends()
+	{
+		Start.Boot("pad 1 RightTrigger 1", "load 1", "frames 2");
+		Xbox360Shoot gun = GameObject.Find("Player 1").GetComponentsInChildren<Xbox360Shoot>()[0];
+		Assert.Equal(39, gun.GetAmmo());
+		Start.Run("frames 40");
+		Assert.Equal(39, gun.GetAmmo());
+		Start.Run("frames 10");
+		Assert.Equal(36, gun.GetAmmo());
+		// 42 rounds make 14 bursts, then the gun is dry.
+		Start.Run("frames 900");
+		Assert.Equal(0, gun.GetAmmo());
+	}
+
+	static Xbox360ControllerLook Look(InputDevice device, int kills)
+	{
+		GameObject player = new GameObject("Look");
+		player.SetActive(false);
+		Xbox360ControllerLook look = player.AddComponent<Xbox360ControllerLook>();
+		look.Device = device;
+		for (int i = 0; i < kills; i++) look.UpdateKillCount();
+		return look;
+	}
+
+	[Fact]
+	public void The_game_winner_has_most_rounds_then_most_kills_then_came_first()
+	{
+		Program.Boot();
+		InputDevice[] pads = { new InputDevice(), new InputDevice(), new InputDevice() };
+		StatTracker stats = new StatTracker(new ArrayList(pads));
+		stats.FindRoundWinner(pads[2]);
+		stats.UpdatePlayerKills(new List<Xbox360ControllerLook> { Look(pads[0], 3) });
+		Assert.Equal("Player 3", stats.FindGameWinner().name);
+
+		stats.FindRoundWinner(pads[0]);
+		Assert.Equal("Player 1", stats.FindGameWinner().name);
+
+		// Kills are the controller's running total, so they replace the last count.
+		stats.UpdatePlayerKills(new List<Xbox360ControllerLook> { Look(pads[2], 3), Look(pads[0], 3) });
+		Assert.Equal(new[] { 3, 0, 3 }, stats.players.Select(p => p.kills));
+		Assert.Equal("Player 1", stats.FindGameWinner().name);
 	}
 }

@@ -12,10 +12,11 @@ using Xunit;
 static class Start
 {
 	/// <summary>
-	/// A new start at the main menu, then the commands.
+	/// A new start at the main menu, seeded so that it plays the same each time, then the commands.
 	/// </summary>
 	public static string Boot(params string[] commands)
 	{
+		UnityEngine.Random.InitState(1);
 		Program.Boot();
 		return Run(commands);
 	}

@@ -7,8 +7,8 @@ namespace InControl
 	/// </summary>
 	public class InputControl : IInputControl
 	{
-		public const float FirstRepeatDelay = 0.8f, RepeatInterval = 0.1f;
-		public float StateThreshold = 0.5f;
+		internal const float FirstRepeatDelay = 0.8f, RepeatInterval = 0.1f;
+		internal float StateThreshold = 0.5f;
 		bool lastState;
 		float heldTime, nextRepeat;
 
