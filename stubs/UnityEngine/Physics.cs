@@ -60,7 +60,7 @@ namespace UnityEngine
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - center - o;
 			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, half = { size.x / 2, size.y / 2, size.z / 2 };
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			float[] face = new float[3];
+			int faceAxis = 0, faceSide = 0;
 			distance = 0;
 			normal = Vector3.zero;
 			for (int i = 0; i < 3; i++)
@@ -74,14 +74,14 @@ namespace UnityEngine
 				if (enter > near)
 				{
 					near = enter;
-					face = new float[3];
-					face[i] = -Math.Sign(ds[i]);
+					faceAxis = i;
+					faceSide = -Math.Sign(ds[i]);
 				}
 				far = Math.Min(far, exit);
 			}
 			if (near < 0 || near > far) return false;
 			distance = near;
-			normal = transform.TransformDirection(new Vector3(face[0], face[1], face[2]));
+			normal = transform.TransformDirection(new Vector3(faceAxis == 0 ? faceSide : 0, faceAxis == 1 ? faceSide : 0, faceAxis == 2 ? faceSide : 0));
 			return true;
 		}
 	}
