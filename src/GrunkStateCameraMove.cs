@@ -13,6 +13,6 @@ public class GrunkStateCameraMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//make the camera go forward
-		transform.Translate(transform.forward * 10 * Time.deltaTime);
+		transform.Translate(Vector3.forward * 10 * Time.deltaTime);
 	}
 }

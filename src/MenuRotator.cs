@@ -69,7 +69,7 @@ public class MenuRotator : MonoBehaviour {
             x += step;
         if (y < 0 || y >= 180)
             y += step;
-        currentPanel.transform.localRotation = Quaternion.Euler(new Vector3(y, y, 0));
+        currentPanel.transform.localRotation = Quaternion.Euler(new Vector3(x, y, 0));
         
         if (prevPanel != null)
         {

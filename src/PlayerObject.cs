@@ -4,7 +4,7 @@ using InControl;
 /// <summary>
 /// Name is "Player " plus the number given at construction, starting from 1.
 /// </summary>
-public class PlayerObject : MonoBehaviour 
+public class PlayerObject
 {
     public InputDevice device;
     public int kills;

@@ -133,6 +133,7 @@ public class SoundManager : MonoBehaviour {
         if(playThis != null && ignoreRepeat) // add new audio source if not playing
         {
             AudioSource newsource = SoundController.AddComponent<AudioSource>();
+            newsource.volume = variables.soundVolume / 300.0f;
             newsource.clip = playThis;
             newsource.Play();
             sources.Add(newsource);

@@ -7,7 +7,7 @@ using InControl;
 /// <summary>
 /// Holds one PlayerObject per input device, numbered from 1 in device order.
 /// </summary>
-public class StatTracker : MonoBehaviour {
+public class StatTracker {
 
 	public List<PlayerObject> players;
     public string currentWinner;

@@ -143,10 +143,16 @@ public class TerrainGeneration : MonoBehaviour
     {
         GameObject[] walls = GameObject.FindGameObjectsWithTag("Wall");
 
+        foreach (GameObject w in walls)
+        {
+            Destroy(w);
+        }
+
         foreach (Building b in buildings)
         {
             Destroy(b.building);
         }
+        buildings.Clear();
 
         GetComponent<MeshFilter>().mesh = null;
         GetComponent<MeshCollider>().sharedMesh = null;
@@ -159,6 +165,7 @@ public class TerrainGeneration : MonoBehaviour
         walls = new bool[width, height];
         GameObject rightBorder = GameObject.CreatePrimitive(PrimitiveType.Cube);
         rightBorder.GetComponent<MeshRenderer>().material = borderMaterial;
+        rightBorder.tag = "Wall";
 
         rightBorder.transform.position = new Vector3(resolutionScale * (width - 1) + 0.5f, wallHeight / 2 + heightScale * 2, resolutionScale * (height - 1) / 2);
         // Adds height*2 spare units over the vertex span so the right wall overlaps the top and
@@ -168,6 +175,7 @@ public class TerrainGeneration : MonoBehaviour
 
         GameObject leftBorder = GameObject.CreatePrimitive(PrimitiveType.Cube);
         leftBorder.GetComponent<MeshRenderer>().material = borderMaterial;
+        leftBorder.tag = "Wall";
 
         leftBorder.transform.position = new Vector3(-0.5f, wallHeight / 2 + heightScale * 2, resolutionScale * (height - 1) / 2);
         leftBorder.transform.localScale = new Vector3(1, wallHeight + heightScale * 4, (height - 1) * resolutionScale + 2);
@@ -175,6 +183,7 @@ public class TerrainGeneration : MonoBehaviour
 
         GameObject topBorder = GameObject.CreatePrimitive(PrimitiveType.Cube);
         topBorder.GetComponent<MeshRenderer>().material = borderMaterial;
+        topBorder.tag = "Wall";
 
         topBorder.transform.position = new Vector3((width - 1) * resolutionScale / 2, wallHeight / 2 + heightScale * 2, (height - 1) * resolutionScale + 0.5f);
         topBorder.transform.localScale = new Vector3((width - 1) * resolutionScale, wallHeight + heightScale * 4, 1);
@@ -182,6 +191,7 @@ public class TerrainGeneration : MonoBehaviour
 
         GameObject bottomBorder = GameObject.CreatePrimitive(PrimitiveType.Cube);
         bottomBorder.GetComponent<MeshRenderer>().material = borderMaterial;
+        bottomBorder.tag = "Wall";
 
         bottomBorder.transform.position = new Vector3((width - 1) * resolutionScale / 2, wallHeight / 2 + heightScale * 2, -0.5f);
         bottomBorder.transform.localScale = new Vector3((width - 1) * resolutionScale, wallHeight + heightScale * 4, 1);
@@ -372,9 +382,8 @@ public class TerrainGeneration : MonoBehaviour
                 int x = position.x + direction.x * i - perp.x * j;
                 int z = position.y + direction.y * i - perp.y * j;
 
-                // break leaves the rest of this inner loop, so cells beyond the map edge are
-                // skipped.
-                if (x >= width || x < 0 || z >= height || z < 0) break;
+                // Cells beyond the map edge are skipped.
+                if (x >= width || x < 0 || z >= height || z < 0) continue;
 
                 int index = x + z * width;
                 // ~i equals -i-1, so distances for i = -1 and i = 0 are both 0 and the square
@@ -482,6 +491,7 @@ public class TerrainGeneration : MonoBehaviour
                     nodeList[x, z].available = false;
 
                     GameObject c = Instantiate(crate);
+                    c.tag = "Wall";
                     float xRotation = Random.Range(-45f, 45f);
                     c.transform.Rotate(new Vector3(0, xRotation, 0));
 

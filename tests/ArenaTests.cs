@@ -28,10 +28,16 @@ public class ArenaTests
 		// A spawn point stands above the middle of a free cell of the playable area.
 		Assert.All(spawns, p => Assert.True(TerrainGeneration.nodeList[(int)(p.x / 2), (int)(p.z / 2)].available));
 
+		Building[] built = terrain.buildings.ToArray();
+		Assert.NotNull(GameObject.Find("Crate(Clone)"));
 		terrain.DestroyLevel();
 		Start.Run("frames 1");
 		Assert.Null(Start.Get<MeshFilter>("Ground").mesh);
-		Assert.All(terrain.buildings, b => Assert.Null(GameObject.Find(b.building.name)));
+		Assert.Empty(terrain.buildings);
+		Assert.All(built, b => Assert.Null(GameObject.Find(b.building.name)));
+		// The border walls and the crates go too.
+		Assert.Null(GameObject.Find("Cube"));
+		Assert.Null(GameObject.Find("Crate(Clone)"));
 	}
 
 	[Fact]

@@ -103,7 +103,11 @@ public class MenuTests
 		Start.Run("frames 239");
 		Assert.Null(GameObject.Find("StatPlayer1"));
 		Assert.Equal(10 * 239 / 60f, camera.position.z - from.z, 2);
+		// Turned, it still moves along its own forward.
+		camera.rotation = Quaternion.Euler(0, 90, 0);
+		from = camera.position;
 		Start.Run("frames 1");
+		Assert.Equal(10 / 60f, camera.position.x - from.x, 3);
 		Assert.False(Start.Get<Canvas>("WinnerCanvas").enabled);
 		Assert.True(Start.Get<Canvas>("StatCanvas").enabled);
 		Assert.Equal("Player 1\nKills: 0\nRounds: 0", Start.Get<Text>("StatPlayer1").text);
