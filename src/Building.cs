@@ -72,13 +72,13 @@ public class Building {
         List<Wall> room = new List<Wall>();
         List<Point2dInt> concaveCorners = new List<Point2dInt>();
         List<Door> doorList = new List<Door>();
-        int settings = 0;
+        int steps = 0;
         do {
             // Wall-following trace: first test the cell to the left of the heading, then straight
             // ahead, then to the right. Whichever is free decides the turn, and each turn records
             // one corner. Stops when the walker is back on the start cell.
             if (walls[x - dir.y, y + dir.x]) {
-                Point2dInt temp = new Point2dInt(-dir.y, dir.x);
+                Point2dInt newDir = new Point2dInt(-dir.y, dir.x);
                 if (dir.x > dir.y) {
                     dir.y -= dir.x--;
                 } else {
@@ -89,27 +89,27 @@ public class Building {
                 if (!isExterior) {
                     // Interior rooms are traced from inside, so the corner is moved diagonally by
                     // one cell to sit on the room's side of the wall line.
-                    dir = new Point2dInt(dir.x + temp.x - temp.y, dir.y + temp.y + temp.x);
+                    dir = new Point2dInt(dir.x + newDir.x - newDir.y, dir.y + newDir.y + newDir.x);
                 }
                 // A wall lies along X when the new heading has a nonzero x. cornerFlip is true for
                 // headings (1,0) and (0,1), and EarClipPolygon uses it to decide whether points on
                 // an edge count as inside.
-                room.Add(new Wall(dir, temp.x != 0, temp.x == 1 || temp.y == 1));
+                room.Add(new Wall(dir, newDir.x != 0, newDir.x == 1 || newDir.y == 1));
 
 
-                dir = temp; //INVERTED BECAUSE THE NEXT WALL SEGMENT IS A RIGHT-TURN
+                dir = newDir; //INVERTED BECAUSE THE NEXT WALL SEGMENT IS A RIGHT-TURN
 
                 y += dir.y;
                 x += dir.x;
             } else if (walls[x + dir.x, y + dir.y]) {
-                Point2dInt temp = new Point2dInt(x - 1 + dir.x, y - 1 + dir.y);
-                temp.x -= dir.x;
-                temp.y -= dir.y;
+                Point2dInt doorPos = new Point2dInt(x - 1 + dir.x, y - 1 + dir.y);
+                doorPos.x -= dir.x;
+                doorPos.y -= dir.y;
                 // A door candidate is kept only when the cell on the far side of the wall is in
-                // bounds, at least one cell from the grid edge, and not a wall. settings == 0
+                // bounds, at least one cell from the grid edge, and not a wall. steps == 0
                 // marks the door on the first step as already used; that is the door this room was
                 // entered through.
-                if (temp.x + dir.y > 0 && temp.x + dir.y < TerrainGeneration.width - 2 && temp.y - dir.x > 0 && temp.y - dir.x < TerrainGeneration.height - 2 && !walls[temp.x + dir.y + 1, temp.y - dir.x + 1]) {
+                if (doorPos.x + dir.y > 0 && doorPos.x + dir.y < TerrainGeneration.width - 2 && doorPos.y - dir.x > 0 && doorPos.y - dir.x < TerrainGeneration.height - 2 && !walls[doorPos.x + dir.y + 1, doorPos.y - dir.x + 1]) {
                     Point2dInt wallLoc = new Point2dInt(x, y);
                     if (dir.x > dir.y) {
                         wallLoc.x += dir.y;
@@ -121,21 +121,21 @@ public class Building {
                     }
                     wallLoc.x += -dir.y - dir.x;
                     wallLoc.y += dir.x - dir.y;
-                    doorList.Add(new Door(temp, wallLoc, isExterior ? new Point2dInt(dir.y, -dir.x) : new Point2dInt(-dir.y, dir.x), room.Count - 1, settings == 0));
+                    doorList.Add(new Door(doorPos, wallLoc, isExterior ? new Point2dInt(dir.y, -dir.x) : new Point2dInt(-dir.y, dir.x), room.Count - 1, steps == 0));
                 }
                 y += dir.y;
                 x += dir.x;
             } else if (walls[x + dir.y, y - dir.x]) { //(1,0) CCW from (0,1)
-                Point2dInt temp = new Point2dInt(dir.y, -dir.x);
+                Point2dInt newDir = new Point2dInt(dir.y, -dir.x);
                 dir.x = dir.x > dir.y ? -1 : 0;
                 dir.y = dir.x - dir.y + y;
                 dir.x += x;
                 if (!isExterior) {
-                    dir = new Point2dInt(dir.x - temp.x - temp.y, dir.y - temp.y + temp.x);
+                    dir = new Point2dInt(dir.x - newDir.x - newDir.y, dir.y - newDir.y + newDir.x);
                 }
-                room.Add(new Wall(dir, temp.x != 0, temp.x == 1 || temp.y == 1));
+                room.Add(new Wall(dir, newDir.x != 0, newDir.x == 1 || newDir.y == 1));
                 concaveCorners.Add(dir);
-                dir = temp;
+                dir = newDir;
                 y += dir.y;
                 x += dir.x;
             } else {
@@ -144,7 +144,7 @@ public class Building {
 
             // Guard against a trace that never gets back to its start. The method returns early
             // without adding a room.
-            if (settings++ > 100000) {
+            if (steps++ > 100000) {
                 Debug.Log("bad");
                 return;
             }
@@ -154,11 +154,11 @@ public class Building {
         // the last wall of the closed loop, so the run of leading -1 doors is reassigned to
         // room.Count - 1. The loop stops at the first door with a real index.
         for (int i = 0; i < doorList.Count && doorList[i].i == -1; i++) {
-            Door t1 = doorList[i];
-            t1.i = room.Count - 1;
+            Door door = doorList[i];
+            door.i = room.Count - 1;
             // The Door copy constructor gives a new globalDoorId, so rewritten doors sort after
             // doors created later in the same trace.
-            doorList[i] = new Door(t1);
+            doorList[i] = new Door(door);
         }
 
         // Shuffling lets the recursion below open child rooms in a random order, so the first door
@@ -271,7 +271,7 @@ public class Building {
         for (int i = 0; i < roomVertexTotal; i += 4) {
             wallVertices.Clear();
             doorTopVertices.Clear();
-            int tempI = i;
+            int wallStartIndex = i;
             float localTopFloor = floorHeight + (isExterior ? buildingHeight : roomHeight);
 
 
@@ -352,8 +352,8 @@ public class Building {
             wallVertices.Add(new Point2dInt(wallEnd, (int)buildingHeight));
 
             //Wall triangles
-            List<int> tmp = EarClipPolygon(wallVertices, doorTopVertices, tempI, wallEnd - wallStart < 0, corners[cornerIndex].cornerFlip);
-            newTriangles.AddRange(OffsetIndexList(tmp, vertices.Count));
+            List<int> wallTriangles = EarClipPolygon(wallVertices, doorTopVertices, wallStartIndex, wallEnd - wallStart < 0, corners[cornerIndex].cornerFlip);
+            newTriangles.AddRange(OffsetIndexList(wallTriangles, vertices.Count));
             cornerIndex++;
         }
         newVertices.AddRange(ceiling);
@@ -365,11 +365,10 @@ public class Building {
         newUV.AddRange(doorUV);
 
         //Ceiling triangles
-        List<int> tmp2 = OffsetIndexList(newTriangles, roomVertexTotal + vertices.Count);
         // Ceiling vertices start right after the roomVertexTotal wall and door vertices. That
         // holds only if the four-per-corner and four-per-door counts match what was added.
-        List<int> tmp3 = EarClipPolygon(ceilingVertices, concaveCorners, roomVertexTotal + vertices.Count, false, false);
-        newTriangles.AddRange(tmp3);
+        List<int> ceilingTriangles = EarClipPolygon(ceilingVertices, concaveCorners, roomVertexTotal + vertices.Count, false, false);
+        newTriangles.AddRange(ceilingTriangles);
         newTriangles.AddRange(doorTriangles);
         if (!isExterior) {
             // Interior rooms are seen from inside. Reversing the whole index list reverses each
@@ -417,8 +416,7 @@ public class Building {
         for (int i = 0; i < corners.Count; i++) {
             indexedCorners.Add(new IndexedPoint(corners[i], i + offset));
         }
-        int worstCase = 2;
-        int totalIterations = 0;
+        int candidate = 2;
         bool consider = true;
 
         List<int> output = new List<int>();
@@ -428,11 +426,11 @@ public class Building {
             // remaining concave corner lies inside the triangle it forms with its two neighbours.
             // When an ear is cut, a neighbour that has turned convex is removed from
             // concaveCorners.
-            if (!concaveCorners.Contains(indexedCorners[worstCase % indexedCorners.Count].p)) {
+            if (!concaveCorners.Contains(indexedCorners[candidate % indexedCorners.Count].p)) {
                 consider = true;
-                int a = (worstCase - 1) % indexedCorners.Count;
-                int b = (worstCase) % indexedCorners.Count;
-                int c = (worstCase + 1) % indexedCorners.Count;
+                int a = (candidate - 1) % indexedCorners.Count;
+                int b = (candidate) % indexedCorners.Count;
+                int c = (candidate + 1) % indexedCorners.Count;
 
                 for (int i = 0; i < concaveCorners.Count; i++) {
 
@@ -448,9 +446,9 @@ public class Building {
                     output.Add(indexedCorners[b].i);
                     output.Add(indexedCorners[a].i);
                     output.Add(indexedCorners[c].i);
-                    Point2dInt t1 = indexedCorners[a].p - indexedCorners[(worstCase - 2) % indexedCorners.Count].p;
+                    Point2dInt t1 = indexedCorners[a].p - indexedCorners[(candidate - 2) % indexedCorners.Count].p;
                     Point2dInt t2 = indexedCorners[c].p - indexedCorners[a].p;
-                    Point2dInt t3 = indexedCorners[(worstCase + 2) % indexedCorners.Count].p - indexedCorners[c].p;
+                    Point2dInt t3 = indexedCorners[(candidate + 2) % indexedCorners.Count].p - indexedCorners[c].p;
                     if (isInverted) {
                         if (t1.y * t2.x - t1.x * t2.y > 0) {
                             concaveCorners.Remove(indexedCorners[a].p);
@@ -469,16 +467,16 @@ public class Building {
                         }
                     }
                     indexedCorners.RemoveAt(b);
-                    worstCase--;
+                    candidate--;
                 }
             }
             // Stop-gap for outlines that cannot be clipped. The triangles found so far are still
             // returned.
-            if (worstCase > 1000000) {
+            if (candidate > 1000000) {
                 Debug.Log("uh");
                 break;
             }
-            worstCase++;
+            candidate++;
         }
         return output;
     }
