@@ -492,12 +492,12 @@ public class TerrainGeneration : MonoBehaviour
 
                     GameObject c = Instantiate(crate);
                     c.tag = "Wall";
-                    float xRotation = Random.Range(-45f, 45f);
-                    c.transform.Rotate(new Vector3(0, xRotation, 0));
+                    float yRotation = Random.Range(-45f, 45f);
+                    c.transform.Rotate(new Vector3(0, yRotation, 0));
 
                     // Shrinks rotated crates so their corners stay inside the cell; at 45 degrees
                     // the scale is about 0.59 of a cell.
-                    float scale = (1 - Mathf.Abs(xRotation) / 108.64f) * resolutionScale * Random.Range(0.8f, 1f);
+                    float scale = (1 - Mathf.Abs(yRotation) / 108.64f) * resolutionScale * Random.Range(0.8f, 1f);
 
                     c.transform.localScale = new Vector3(scale, scale, scale);
                     c.transform.position = new Vector3((x + 0.5f) * resolutionScale, vertices[x + z * width].y + 0.5f * scale, (z + 0.5f) * resolutionScale);
