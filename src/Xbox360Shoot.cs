@@ -75,15 +75,15 @@ using UnityEngine;
  
          // A random angle around the aim axis turns the spread into a circle offset. A spread of
          // 0.15 tilts the shot by about 1.7 degrees.
-         float rand = Random.Range(0F, 2 * Mathf.PI);
+         float angle = Random.Range(0F, 2 * Mathf.PI);
  
-         Vector3 random = new Vector3(spread * Mathf.Cos(rand), spread * Mathf.Sin(rand), 5F);
+         Vector3 direction = new Vector3(spread * Mathf.Cos(angle), spread * Mathf.Sin(angle), 5F);
  
          // Negated so the shot travels along the gun's local -Z, the same side the flash and trail
          // spawn on.
-         random = -random.normalized;
+         direction = -direction.normalized;
          // Converts the local direction to world space; its length stays 1.
-         random = transform.TransformDirection(random.normalized);
+         direction = transform.TransformDirection(direction.normalized);
  
          /*Invokes a sound effect*/
          this.guiController.GetComponent<SoundManager>().playSound(SoundManager.SoundEffects.MachineGun, true);
@@ -96,13 +96,13 @@ using UnityEngine;
          /*Instantiates the bullet trail effect, which shows the direction of the fired bullet*/
          GameObject o = Instantiate(trail, this.transform.position + -this.transform.forward, Quaternion.identity) as GameObject;
          LineRenderer lr = o.GetComponent<LineRenderer>();
-         lr.SetPosition(0, random);
-         lr.SetPosition(1, random * 15);
+         lr.SetPosition(0, direction);
+         lr.SetPosition(1, direction * 15);
  
          /*Determines the origin of the bullet/gun location (Used to spread the bullets)*/
          Vector3 position = holder.transform.position + holder.transform.forward * 1.2F;
          position.y += 1.75F;
-         Ray ray = new Ray(position, random);
+         Ray ray = new Ray(position, direction);
          RaycastHit hit;
  
          /*The hit logic for the bullets*/
@@ -153,7 +153,7 @@ using UnityEngine;
                      // and lasts 2 seconds.
                      GameObject rag = Instantiate(ragDoll, hit.collider.transform.position, hit.collider.transform.rotation) as GameObject;
                      rag.SetActive(true);
-                     rag.GetComponent<RagdollFlop>().FlopRagDoll(random);
+                     rag.GetComponent<RagdollFlop>().FlopRagDoll(direction);
                      Destroy(rag, 2);
  
                      GameObject theGround = GameObject.FindGameObjectWithTag("Ground");
