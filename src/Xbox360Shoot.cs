@@ -89,12 +89,12 @@ using UnityEngine;
          this.guiController.GetComponent<SoundManager>().playSound(SoundManager.SoundEffects.MachineGun, true);
  
          /*Instantiates the flash effect for when the gun is fired*/
-         GameObject g = Instantiate(flash, this.transform.position + -this.transform.forward, Quaternion.identity) as GameObject;
+         GameObject g = Instantiate(flash, this.transform.position + -this.transform.forward, Quaternion.identity);
          g.transform.parent = this.gameObject.transform;
          Destroy(g, 0.5F);
  
          /*Instantiates the bullet trail effect, which shows the direction of the fired bullet*/
-         GameObject o = Instantiate(trail, this.transform.position + -this.transform.forward, Quaternion.identity) as GameObject;
+         GameObject o = Instantiate(trail, this.transform.position + -this.transform.forward, Quaternion.identity);
          LineRenderer lr = o.GetComponent<LineRenderer>();
          lr.SetPosition(0, direction);
          lr.SetPosition(1, direction * 15);
@@ -151,7 +151,7 @@ using UnityEngine;
                      hit.transform.gameObject.SetActive(false);
                      // The ragdoll copies the victim's pose, is pushed along the shot direction
                      // and lasts 2 seconds.
-                     GameObject rag = Instantiate(ragDoll, hit.collider.transform.position, hit.collider.transform.rotation) as GameObject;
+                     GameObject rag = Instantiate(ragDoll, hit.collider.transform.position, hit.collider.transform.rotation);
                      rag.SetActive(true);
                      rag.GetComponent<RagdollFlop>().FlopRagDoll(direction);
                      Destroy(rag, 2);
