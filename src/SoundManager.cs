@@ -32,7 +32,7 @@ public class SoundManager : MonoBehaviour {
         foreach (AudioSource source in sources)
         {
             // ambient should always be playing so set the source
-            if((source.clip != null) || (source.clip != null && !source.isPlaying))
+            if(source.clip != null)
             {
                 // Music tracks are matched by clip name, so renaming those assets stops volume
                 // tracking.
@@ -120,7 +120,7 @@ public class SoundManager : MonoBehaviour {
 
         foreach (AudioSource source in sources)
         {
-            if (source.clip == null || (source.clip != null && !source.isPlaying))
+            if (source.clip == null || !source.isPlaying)
             {
                 // Effect volume uses a divisor of 300, so a setting of 100 gives about 0.33.
                 source.volume = variables.soundVolume / 300.0f;
