@@ -61,7 +61,7 @@ public class MenuRotator : MonoBehaviour {
 
     void Update()
     {
-        Vector3 currentRot = currentPanel.transform.rotation.eulerAngles - Vector3.zero;
+        Vector3 currentRot = currentPanel.transform.rotation.eulerAngles;
         float x = currentRot.x;
         float y = currentRot.y;
         float step = Time.deltaTime * speed;
@@ -73,7 +73,7 @@ public class MenuRotator : MonoBehaviour {
         
         if (prevPanel != null)
         {
-            Vector3 prevRot = prevPanel.transform.rotation.eulerAngles - Vector3.zero;
+            Vector3 prevRot = prevPanel.transform.rotation.eulerAngles;
             float u = prevRot.x;
             float v = prevRot.y;
             if (u < 90)
