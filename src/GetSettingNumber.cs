@@ -30,35 +30,35 @@ public class GetSettingNumber : MonoBehaviour {
 	void Update () {
 		// Rewritten every frame so the label follows live setting changes; an element with no case
 		// shows blank.
-		string ss = "";
+		string label = "";
 		switch(element){
 		case SettingsElements.Sound:
 			// Casting to int truncates toward zero, so values show as whole numbers; threshold and
 			// scale keep two decimals.
-			ss = ((int)vars.soundVolume).ToString();
+			label = ((int)vars.soundVolume).ToString();
 			break;
 		case SettingsElements.Music:
-			ss = ((int)vars.musicVolume).ToString();
+			label = ((int)vars.musicVolume).ToString();
 			break;
 		case SettingsElements.BuildingThresh:
-			ss = vars.buildingThresh.ToString("0.00");
+			label = vars.buildingThresh.ToString("0.00");
 			break;
 		case SettingsElements.HeightScale:
-			ss = vars.TerrianGenHeightScale.ToString("0.00");
+			label = vars.TerrianGenHeightScale.ToString("0.00");
 			break;
 		case SettingsElements.Width:
-			ss = ((int)vars.TerrianGenWidth).ToString();
+			label = ((int)vars.TerrianGenWidth).ToString();
 			break;
 		case SettingsElements.Height:
-			ss = ((int)vars.TerrianGenHeight).ToString();
+			label = ((int)vars.TerrianGenHeight).ToString();
 			break;
 		case SettingsElements.Rounds:
-			ss = ((int)vars.RoundLimit).ToString();
+			label = ((int)vars.RoundLimit).ToString();
 			break;
 		case SettingsElements.Bots:
-			ss = ((int)vars.BotNumbers).ToString();
+			label = ((int)vars.BotNumbers).ToString();
 			break;
 		}
-		text.text = ss;
+		text.text = label;
 	}
 }
