@@ -3,14 +3,14 @@ using UnityEngine;
 public class GrunkControlTest : MonoBehaviour {
 
 	//basic animation and player controls to simulate internal player controls
-	Animation animu;
+	Animation anim;
 	CharacterController con;
 	// Use this for initialization
 	void Start () {
-		animu = GetComponent<Animation>();
+		anim = GetComponent<Animation>();
 		con = GetComponent<CharacterController>();
-		animu["Run1"].wrapMode = WrapMode.Loop;
-		animu.Play("Idle");
+		anim["Run1"].wrapMode = WrapMode.Loop;
+		anim.Play("Idle");
 	}
 	
 	// Update is called once per frame
@@ -18,24 +18,24 @@ public class GrunkControlTest : MonoBehaviour {
 		// A small constant downward push each step keeps the controller pressed toward the ground.
 		con.Move(new Vector3(0,-1.25f,0) * Time.deltaTime);
 		if(Input.GetKey("w")){
-			animu["Run1"].speed = 1;
-			animu.Play("Run1");
+			anim["Run1"].speed = 1;
+			anim.Play("Run1");
 			con.Move(Vector3.forward * Time.deltaTime * 5);
 		}
 		if(Input.GetKey("s")){
 			// Negative speed plays the run loop backwards while stepping back.
-			animu["Run1"].speed = -1;
-			animu.Play("Run1");
+			anim["Run1"].speed = -1;
+			anim.Play("Run1");
 			con.Move(Vector3.back * Time.deltaTime *5);
 		}
 		if(Input.GetKey("space")){
-			animu.Play("Jump1");
+			anim.Play("Jump1");
 			con.Move(Vector3.up * Time.deltaTime *5);
 		}
 		//loop idle animation
 		if(!Input.anyKey){
 			// Idle resumes only when no key at all is held.
-			animu.Play("Idle");
+			anim.Play("Idle");
 		}
 	}
 }
